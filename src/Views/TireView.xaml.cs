@@ -1,0 +1,57 @@
+using System;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Ink;
+using System.Windows.Media.Animation;
+using DRAREBEX.RideWavesGame.Models;
+using DRAREBEX.RideWavesGame.Views;
+using FarseerGames.FarseerPhysics.Factories;
+using FarseerGames.FarseerPhysics.Mathematics;
+using FarseerGames.FarseerPhysics;
+using FarseerGames.FarseerPhysics.Collisions;
+using FarseerGames.FarseerPhysics.Dynamics;
+using DRAREBEX.FGEngine.RenderService;
+using FarseerGames.FarseerPhysics.Dynamics.Joints;
+
+namespace DRAREBEX.RideWavesGame.Views
+{
+    public partial class TireView : UserControl
+    {
+        private Sprite _sprite;
+
+        public TireModel TireModel { get; private set; }
+
+        public TireView()
+        {
+            InitializeComponent();
+        }
+
+        public TireView(TireModel tireModel)
+        {
+            this.TireModel = tireModel;
+            InitializeComponent();
+        }
+
+        public void Initialize(PhysicsSimulator physicsSimulator, Canvas canvas)
+        {
+            _sprite = new Sprite(this);
+            // Centring the origin makes Position place the sprite's centre on the body position,
+            // and rotation turns about that centre.
+            _sprite.Origin = new Vector2(_sprite.Width / 2, _sprite.Height / 2);
+            _sprite.SetValue(Canvas.ZIndexProperty, 950);
+            canvas.Children.Add(_sprite);
+        }
+
+        public void Draw()
+        {
+            // Physics runs in simulation units, so the body position is scaled to display units
+            // before it moves the sprite.
+            Vector2 initialPositionInDisplayUnits = ConvertUnits.ToDisplayUnits(TireModel.Body.Position);
+            _sprite.Position = initialPositionInDisplayUnits;
+            // 57.2957763671875 is 180/π as a float and turns the body's radians into degrees; for
+            // example, 1.5708 rad gives about 90.
+            _sprite.Rotation = (double)(((Single)(57.2957763671875 * (TireModel.Body.Rotation)))); 
+
+        }
+    }
+}

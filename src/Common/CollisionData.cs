@@ -1,4 +1,3 @@
-using DRAREBEX.DRAREBEXEngine.CommandService;
 using DRAREBEX.RideWavesGame.Models;
 
 namespace DRAREBEX.RideWavesGame.Common

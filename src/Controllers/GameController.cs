@@ -3,20 +3,17 @@ using System.Collections.Generic;
 using System.Windows;
 using System.Windows.Browser;
 using System.Windows.Controls;
-using System.Windows.Ink;
 using System.Windows.Input;
 using System.Windows.Media.Animation;
 using DRAREBEX.RideWavesGame.Models;
 using DRAREBEX.RideWavesGame.Views;
 using DRAREBEX.DRAREBEXEngine.InputService;
 using DRAREBEX.DRAREBEXEngine.RenderService;
-using System.Windows.Graphics;
 using FarseerGames.FarseerPhysics;
 using FarseerGames.FarseerPhysics.Factories;
 using FarseerGames.FarseerPhysics.Mathematics;
 using DRAREBEX.RideWavesGame.Common;
 using DRAREBEX.FGEngine.InputService;
-using DRAREBEX.FGEngine.SpriteService;
 using DRAREBEX.FGEngine.Models;
 using DRAREBEX.RideWavesGame.Sounds;
 using DRAREBEX.DRAREBEXEngine.SoundService;
@@ -63,7 +60,7 @@ namespace DRAREBEX.RideWavesGame.Controllers
 		
         private void ShowStartScreenView()
         {
-        	SoundPlayer.Instance.PlayLoop((int)Sounds.SoundKey.StartBackgroundSound, 0.7f);
+        	SoundPlayer.Instance.PlayLoop((int)Sounds.GameSounds.Name.StartBackgroundSound, 0.7f);
 
             _startScreenView = new StartScreenView();
             _startScreenView.Initialize();

@@ -5,7 +5,6 @@ using FarseerGames.FarseerPhysics;
 using FarseerGames.FarseerPhysics.Collisions;
 using FarseerGames.FarseerPhysics.Factories;
 using FarseerGames.FarseerPhysics.Mathematics; 
-using DRAREBEX.DRAREBEXEngine.CommandService;
 
 namespace DRAREBEX.RideWavesGame.Models
 {

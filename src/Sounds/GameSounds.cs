@@ -1,5 +1,4 @@
 using System.Windows.Controls;
-using System.Windows.Ink;
 using System.Windows.Media.Animation;
 using DRAREBEX.DRAREBEXEngine.SoundService;
 

@@ -10,6 +10,7 @@ using DRAREBEX.RideWavesGame.Models;
 using DRAREBEX.DRAREBEXEngine.UtilityService;
 using DRAREBEX.DRAREBEXEngine.AnimationService;
 using DRAREBEX.DRAREBEXEngine.SoundService;
+using DRAREBEX.RideWavesGame.Sounds;
 
 namespace DRAREBEX.RideWavesGame.Views
 {
@@ -167,55 +168,55 @@ namespace DRAREBEX.RideWavesGame.Views
             {
                 case 1:
                     SoundPlayer.Instance.PlayLoop(3, .1f);
-                    SoundPlayer.Instance.Play(Sound.Raindrop, .2f);
+                    SoundPlayer.Instance.Play(GameSounds.Name.Birds, .2f);
                     this.GameWeatherView.IncrementWeather();
                     // SetWaveStrength(s, -s, s/4) is used throughout; for example, a strength of
                     // 20 gives 20, -20 and 5.
                     this._waterView.WaterModel.SetWaveStrength(e.WeatherStage.WaveStrength, -e.WeatherStage.WaveStrength, e.WeatherStage.WaveStrength / 4);
                     break;
                 case 2:
-                    SoundPlayer.Instance.Play(Sound.Wind, .15f);
-                    SoundPlayer.Instance.SetVolume(Sound.Rain, .125f);
+                    SoundPlayer.Instance.Play(GameSounds.Name.Bell, .15f);
+                    SoundPlayer.Instance.SetVolume(GameSounds.Name.Waves, .125f);
                     this.GameWeatherView.IncrementWeather();
                     this._waterView.WaterModel.SetWaveStrength(e.WeatherStage.WaveStrength, -e.WeatherStage.WaveStrength, e.WeatherStage.WaveStrength / 4);
                     break;
                 case 3:
-                    SoundPlayer.Instance.SetVolume(Sound.Rain, .15f);
-                    SoundPlayer.Instance.Play(Sound.Raindrop, .4f);
+                    SoundPlayer.Instance.SetVolume(GameSounds.Name.Waves, .15f);
+                    SoundPlayer.Instance.Play(GameSounds.Name.Birds, .4f);
                     this.GameWeatherView.IncrementWeather();
                     this._waterView.WaterModel.SetWaveStrength(e.WeatherStage.WaveStrength, -e.WeatherStage.WaveStrength, e.WeatherStage.WaveStrength / 4);
                     break;
                 case 4:
-                    SoundPlayer.Instance.SetVolume(Sound.Rain, .175f);
-                    SoundPlayer.Instance.Play(Sound.Wind, .3f);
+                    SoundPlayer.Instance.SetVolume(GameSounds.Name.Waves, .175f);
+                    SoundPlayer.Instance.Play(GameSounds.Name.Bell, .3f);
                     this.GameWeatherView.IncrementWeather();
                     this._waterView.WaterModel.SetWaveStrength(e.WeatherStage.WaveStrength, -e.WeatherStage.WaveStrength, e.WeatherStage.WaveStrength / 4);
                     break;
                 case 5:
                     this.GameWeatherView.StartRandomLightning();
-                    SoundPlayer.Instance.SetVolume(Sound.Rain, .2f);
-                    SoundPlayer.Instance.PlayLoop(Sound.Thunder, .3f);
+                    SoundPlayer.Instance.SetVolume(GameSounds.Name.Waves, .2f);
+                    SoundPlayer.Instance.PlayLoop(GameSounds.Name.LightningThunder1, .3f);
                     SoundPlayer.Instance.PlayLoop(4, .3f);
                     this.GameWeatherView.IncrementWeather();
                     this._waterView.WaterModel.SetWaveStrength(e.WeatherStage.WaveStrength, -e.WeatherStage.WaveStrength, e.WeatherStage.WaveStrength / 4);
                     break;
                 case 6:
-                    SoundPlayer.Instance.Play(Sound.Wind, .45f);
-                    SoundPlayer.Instance.SetVolume(Sound.Rain, .225f);
-                    SoundPlayer.Instance.PlayLoop(Sound.HardRain, .5f);
+                    SoundPlayer.Instance.Play(GameSounds.Name.Bell, .45f);
+                    SoundPlayer.Instance.SetVolume(GameSounds.Name.Waves, .225f);
+                    SoundPlayer.Instance.PlayLoop(GameSounds.Name.LightningThunder2, .5f);
                     SoundPlayer.Instance.SetVolume(4, .5f);
                     this.GameWeatherView.IncrementWeather();
                     this._waterView.WaterModel.SetWaveStrength(e.WeatherStage.WaveStrength, -e.WeatherStage.WaveStrength, e.WeatherStage.WaveStrength / 4);
                     break;
                 case 7:
-                    SoundPlayer.Instance.SetVolume(Sound.Rain, .25f);
+                    SoundPlayer.Instance.SetVolume(GameSounds.Name.Waves, .25f);
                     SoundPlayer.Instance.SetVolume(5, .7f);
                     SoundPlayer.Instance.SetVolume(4, .7f);
                     this.GameWeatherView.IncrementWeather();
                     this._waterView.WaterModel.SetWaveStrength(e.WeatherStage.WaveStrength, -e.WeatherStage.WaveStrength, e.WeatherStage.WaveStrength / 4);
                     break;
                 case 8:
-                    SoundPlayer.Instance.SetVolume(Sound.Rain, .275f);
+                    SoundPlayer.Instance.SetVolume(GameSounds.Name.Waves, .275f);
                     SoundPlayer.Instance.SetVolume(6, .9f);
                     SoundPlayer.Instance.SetVolume(5, .9f);
                     SoundPlayer.Instance.SetVolume(4, .9f);

@@ -4,7 +4,6 @@ using DRAREBEX.DRAREBEXEngine.UtilityService;
 using DRAREBEX.RideWavesGame.Models;
 using System.Windows;
 using System.Windows.Controls;
-using System.Windows.Ink;
 using System.Windows.Media.Animation;
 using _3XH;
 

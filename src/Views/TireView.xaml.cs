@@ -1,7 +1,6 @@
 using System;
 using System.Windows;
 using System.Windows.Controls;
-using System.Windows.Ink;
 using System.Windows.Media.Animation;
 using DRAREBEX.RideWavesGame.Models;
 using DRAREBEX.RideWavesGame.Views;
@@ -11,7 +10,6 @@ using FarseerGames.FarseerPhysics;
 using FarseerGames.FarseerPhysics.Collisions;
 using FarseerGames.FarseerPhysics.Dynamics;
 using DRAREBEX.FGEngine.RenderService;
-using FarseerGames.FarseerPhysics.Dynamics.Joints;
 
 namespace DRAREBEX.RideWavesGame.Views
 {

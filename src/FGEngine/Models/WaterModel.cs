@@ -19,11 +19,11 @@ namespace DRAREBEX.FGEngine.Models
             WaveController.Width = ConvertUnits.ToSimUnits(700);
             WaveController.Height = ConvertUnits.ToSimUnits(100);
             WaveController.NodeCount = 57;
-            SetWaveStrength(10, -10, 2.5f);
             WaveController.Initialize();
 
-            FluidDragController = CreateDragController(physicsSimulator, 1.5f, 2.5f, 2.25f);
-            TireFluidDragController = CreateDragController(physicsSimulator, 1, 2, .1f);
+            // The game view sets the wave strength and the controllers' density and drag.
+            FluidDragController = CreateDragController(physicsSimulator);
+            TireFluidDragController = CreateDragController(physicsSimulator);
         }
 
         public void Update(TimeSpan elapsedTime)
@@ -38,12 +38,9 @@ namespace DRAREBEX.FGEngine.Models
             WaveController.WaveGeneratorStep = ConvertUnits.ToSimUnits(step);
         }
 
-        private FluidDragController CreateDragController(PhysicsSimulator physicsSimulator, float density, float linearDrag, float rotationalDrag)
+        private FluidDragController CreateDragController(PhysicsSimulator physicsSimulator)
         {
             FluidDragController controller = new FluidDragController(WaveController);
-            controller.Density = density;
-            controller.LinearDragCoefficient = linearDrag;
-            controller.RotationalDragCoefficient = rotationalDrag;
             physicsSimulator.Add(controller);
             return controller;
         }

@@ -30,10 +30,6 @@ namespace DRAREBEX.RideWavesGame
             {
                 IsolatedStorageSettings.ApplicationSettings.Add("PlayerName", "SurfRider77");
             }
-            else
-            {
-                IsolatedStorageSettings.ApplicationSettings["PlayerName"] = "SurfRider77";
-            }
             IsolatedStorageSettings.ApplicationSettings.Save();
         }
 

@@ -94,6 +94,7 @@ namespace DRAREBEX.RideWavesGame.Controllers
         {
             _gameModel = null;
             _gameView = null;
+            _keyInputHandler = null;
         }
 
         private void ShowScoreRankView(bool submitScore)

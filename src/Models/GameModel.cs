@@ -20,8 +20,8 @@ namespace DRAREBEX.RideWavesGame.Models {
       public bool IsGameStarted { get; private set; }
 
       /// <summary>
-      /// Pause(value) sets _paused again, but it returns early once the game is over. The events
-      /// are raised in either case.
+      /// Pause(value) sets _paused again, but once the game is over it returns early on a resume.
+      /// The events are raised in either case.
       /// </summary>
       public bool Paused {
          get { return _paused; }
@@ -241,7 +241,7 @@ namespace DRAREBEX.RideWavesGame.Models {
       }
 
       private void Pause(bool value) {
-         if (IsGameOver) {
+         if (IsGameOver && !value) {
             return;
          }
          TireModel.Body.Enabled = !value;
@@ -263,8 +263,6 @@ namespace DRAREBEX.RideWavesGame.Models {
             GameOver(this, new EventArgs());
          }
          _gameOverlayTimer.Stop();
-         // IsGameOver is already true at this point, so this Pause call returns at once and the
-         // bodies stay enabled.
          Pause(true);
       }
 

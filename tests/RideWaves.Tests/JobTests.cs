@@ -157,7 +157,9 @@ namespace RideWaves.Tests
             game.Run("click ClickToStartButton", "wait 3");
             Assert.Contains("text ElapsedTimeTextBlock: 00:03.00", game.Run("show"));
             game = Game.AfterRound();
-            Assert.Contains("view StartScreenView", game.Run("click MainMenuButton", "show"));
+            string menu = game.Run("key Right", "click MainMenuButton", "wait 0.1", "show");
+            Assert.StartsWith("view Page", menu);
+            Assert.Contains("view StartScreenView", menu);
         }
 
         [Fact]
@@ -166,8 +168,7 @@ namespace RideWaves.Tests
             Game game = Game.AtStartScreen();
             IsolatedStorageSettings.ApplicationSettings["PlayerName"] = "Someone";
             game.Host.Exit();
-            Assert.Equal("SurfRider77", IsolatedStorageSettings.ApplicationSettings["PlayerName"]);
-            Assert.Contains("PlayerName\tSystem.String\tSurfRider77", File.ReadAllText(System.IO.Path.Combine(AppContext.BaseDirectory, "IsolatedStorageSettings.txt")));
+            Assert.Contains("PlayerName\tSystem.String\tSomeone", File.ReadAllText(System.IO.Path.Combine(AppContext.BaseDirectory, "IsolatedStorageSettings.txt")));
         }
 
         [Fact]

@@ -6,7 +6,9 @@ using FarseerGames.FarseerPhysics;
 using FarseerGames.FarseerPhysics.Collisions;
 using FarseerGames.FarseerPhysics.Mathematics;
 using FarseerGames.FarseerPhysics.Dynamics;
+using DRAREBEX.FGEngine.CollisionService;
 using DRAREBEX.FGEngine.Models;
+using DRAREBEX.RideWavesGame.Common;
 
 namespace DRAREBEX.RideWavesGame.Models {
    public class GameModel {
@@ -51,11 +53,11 @@ namespace DRAREBEX.RideWavesGame.Models {
 
       bool _gameOverInProgress = false;
       bool _gameOver;
-      System.Windows.Threading.DispatcherTimer _gameOverlayTimer;
+      DispatcherTimer _gameOverlayTimer;
 
       #region Timer
       TimeSpan _elapsedGameTime = new TimeSpan();
-      System.Windows.Threading.DispatcherTimer _gameTimer;
+      DispatcherTimer _gameTimer;
       #endregion
       bool _paused;
       bool _collisionArmed = false;
@@ -84,7 +86,7 @@ namespace DRAREBEX.RideWavesGame.Models {
          // position.
          Center = ConvertUnits.ToSimUnits(center);
 
-         _gameTimer = new System.Windows.Threading.DispatcherTimer();
+         _gameTimer = new DispatcherTimer();
          _gameTimer.Interval = new TimeSpan(0, 0, 0, 0, 100);
          _gameTimer.Tick += new EventHandler(_gameTimer_Tick);
 
@@ -145,7 +147,7 @@ namespace DRAREBEX.RideWavesGame.Models {
          tireModelDef.Mass = density * (float)Math.PI * tireModelDef.Radius * tireModelDef.Radius;
          TireModel = new TireModel(tireModelDef);
          TireModel.Initialize(physicsSimulator);
-         TireModel.Geom.Tag = new DRAREBEX.FGEngine.CollisionService.CollisionTag(3000, 2000);
+         TireModel.Geom.Tag = new CollisionTag(CollisionData.TagId.Tire, CollisionData.TagCategory.Tire);
       }
 
       private void InitializeLogModel(PhysicsSimulator physicsSimulator, float x, float y, float width, float height, float density) {

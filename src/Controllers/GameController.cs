@@ -60,7 +60,7 @@ namespace DRAREBEX.RideWavesGame.Controllers
 		
         private void ShowStartScreenView()
         {
-        	SoundPlayer.Instance.PlayLoop((int)Sounds.GameSounds.Name.StartBackgroundSound, 0.7f);
+        	SoundPlayer.Instance.PlayLoop(GameSounds.Name.StartBackgroundSound, GameSounds.Volume.StartBackgroundSound);
 
             _startScreenView = new StartScreenView();
             _startScreenView.Initialize();

@@ -44,15 +44,15 @@ namespace DRAREBEX.RideWavesGame.Sounds
             bell.SetValue(MediaElement.NameProperty, "bell");
             bell.Source = new Uri("/Content/Sounds/Bell.wma", UriKind.Relative);
         	
-            SoundPlayer.Instance.Add((int)GameSounds.Name.StartBackgroundSound, startSound);
-            SoundPlayer.Instance.Add((int)GameSounds.Name.TireImpact, tireImpact1); 
-            SoundPlayer.Instance.Add((int)GameSounds.Name.Waves, waves); 
-            SoundPlayer.Instance.Add((int)GameSounds.Name.ThunderStorm, thunderStorm); 
-            SoundPlayer.Instance.Add((int)GameSounds.Name.LightningThunder1, lightningThunder1); 
-            SoundPlayer.Instance.Add((int)GameSounds.Name.LightningThunder2, lightningThunder2); 
-            SoundPlayer.Instance.Add((int)GameSounds.Name.Siren, siren); 
-            SoundPlayer.Instance.Add((int)GameSounds.Name.Birds, birds); 
-            SoundPlayer.Instance.Add((int)GameSounds.Name.Bell, bell); 
+            SoundPlayer.Instance.Add(GameSounds.Name.StartBackgroundSound, startSound);
+            SoundPlayer.Instance.Add(GameSounds.Name.TireImpact, tireImpact1); 
+            SoundPlayer.Instance.Add(GameSounds.Name.Waves, waves); 
+            SoundPlayer.Instance.Add(GameSounds.Name.ThunderStorm, thunderStorm); 
+            SoundPlayer.Instance.Add(GameSounds.Name.LightningThunder1, lightningThunder1); 
+            SoundPlayer.Instance.Add(GameSounds.Name.LightningThunder2, lightningThunder2); 
+            SoundPlayer.Instance.Add(GameSounds.Name.Siren, siren); 
+            SoundPlayer.Instance.Add(GameSounds.Name.Birds, birds); 
+            SoundPlayer.Instance.Add(GameSounds.Name.Bell, bell); 
         }
 	}	
 	

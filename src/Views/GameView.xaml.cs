@@ -59,7 +59,7 @@ namespace DRAREBEX.RideWavesGame.Views
             CollisionBorderModel collisionBorderModel = new CollisionBorderModel(ConvertUnits.ToSimUnits((float)Width), ConvertUnits.ToSimUnits((float)Height), ConvertUnits.ToSimUnits(100), ConvertUnits.ToSimUnits((float)Width / 2, (float)Height / 2));
             collisionBorderModel.Initialize(physicsSimulator);
 
-            SoundPlayer.Instance.PlayLoop(3, .1f);
+            SoundPlayer.Instance.PlayLoop(GameSounds.Name.Waves, GameSounds.Volume.Waves1);
             this.SoundToggler.IsOn = !SoundPlayer.Instance.IsMuted;
             this.SoundToggler.Changed += new EventHandler(SoundToggler_Changed);
         }
@@ -151,12 +151,12 @@ namespace DRAREBEX.RideWavesGame.Views
 
         private void _gameModel_SoftTireCollision(object sender, EventArgs e)
         {
-            SoundPlayer.Instance.Play(2, .3f);
+            SoundPlayer.Instance.Play(GameSounds.Name.TireImpact, GameSounds.Volume.TireImpactSoft);
         }
 
         private void _gameModel_HardTireCollision(object sender, EventArgs e)
         {
-            SoundPlayer.Instance.Play(2, .5f);
+            SoundPlayer.Instance.Play(GameSounds.Name.TireImpact, GameSounds.Volume.TireImpactHard);
         }
 
         private void WeatherModel_StageComplete(object sender, WeatherStageEventArgs e)
@@ -167,67 +167,67 @@ namespace DRAREBEX.RideWavesGame.Views
             switch (((WeatherModel)sender).CurrentStage)
             {
                 case 1:
-                    SoundPlayer.Instance.PlayLoop(3, .1f);
-                    SoundPlayer.Instance.Play(GameSounds.Name.Birds, .2f);
+                    SoundPlayer.Instance.PlayLoop(GameSounds.Name.Waves, GameSounds.Volume.Waves1);
+                    SoundPlayer.Instance.Play(GameSounds.Name.Birds, GameSounds.Volume.Birds1);
                     this.GameWeatherView.IncrementWeather();
                     // SetWaveStrength(s, -s, s/4) is used throughout; for example, a strength of
                     // 20 gives 20, -20 and 5.
                     this._waterView.WaterModel.SetWaveStrength(e.WeatherStage.WaveStrength, -e.WeatherStage.WaveStrength, e.WeatherStage.WaveStrength / 4);
                     break;
                 case 2:
-                    SoundPlayer.Instance.Play(GameSounds.Name.Bell, .15f);
-                    SoundPlayer.Instance.SetVolume(GameSounds.Name.Waves, .125f);
+                    SoundPlayer.Instance.Play(GameSounds.Name.Bell, GameSounds.Volume.Bell1);
+                    SoundPlayer.Instance.SetVolume(GameSounds.Name.Waves, GameSounds.Volume.Waves2);
                     this.GameWeatherView.IncrementWeather();
                     this._waterView.WaterModel.SetWaveStrength(e.WeatherStage.WaveStrength, -e.WeatherStage.WaveStrength, e.WeatherStage.WaveStrength / 4);
                     break;
                 case 3:
-                    SoundPlayer.Instance.SetVolume(GameSounds.Name.Waves, .15f);
-                    SoundPlayer.Instance.Play(GameSounds.Name.Birds, .4f);
+                    SoundPlayer.Instance.SetVolume(GameSounds.Name.Waves, GameSounds.Volume.Waves3);
+                    SoundPlayer.Instance.Play(GameSounds.Name.Birds, GameSounds.Volume.Birds2);
                     this.GameWeatherView.IncrementWeather();
                     this._waterView.WaterModel.SetWaveStrength(e.WeatherStage.WaveStrength, -e.WeatherStage.WaveStrength, e.WeatherStage.WaveStrength / 4);
                     break;
                 case 4:
-                    SoundPlayer.Instance.SetVolume(GameSounds.Name.Waves, .175f);
-                    SoundPlayer.Instance.Play(GameSounds.Name.Bell, .3f);
+                    SoundPlayer.Instance.SetVolume(GameSounds.Name.Waves, GameSounds.Volume.Waves4);
+                    SoundPlayer.Instance.Play(GameSounds.Name.Bell, GameSounds.Volume.Bell2);
                     this.GameWeatherView.IncrementWeather();
                     this._waterView.WaterModel.SetWaveStrength(e.WeatherStage.WaveStrength, -e.WeatherStage.WaveStrength, e.WeatherStage.WaveStrength / 4);
                     break;
                 case 5:
                     this.GameWeatherView.StartRandomLightning();
-                    SoundPlayer.Instance.SetVolume(GameSounds.Name.Waves, .2f);
-                    SoundPlayer.Instance.PlayLoop(GameSounds.Name.LightningThunder1, .3f);
-                    SoundPlayer.Instance.PlayLoop(4, .3f);
+                    SoundPlayer.Instance.SetVolume(GameSounds.Name.Waves, GameSounds.Volume.Waves5);
+                    SoundPlayer.Instance.PlayLoop(GameSounds.Name.LightningThunder1, GameSounds.Volume.LightningThunder1);
+                    SoundPlayer.Instance.PlayLoop(GameSounds.Name.ThunderStorm, GameSounds.Volume.ThunderStorm1);
                     this.GameWeatherView.IncrementWeather();
                     this._waterView.WaterModel.SetWaveStrength(e.WeatherStage.WaveStrength, -e.WeatherStage.WaveStrength, e.WeatherStage.WaveStrength / 4);
                     break;
                 case 6:
-                    SoundPlayer.Instance.Play(GameSounds.Name.Bell, .45f);
-                    SoundPlayer.Instance.SetVolume(GameSounds.Name.Waves, .225f);
-                    SoundPlayer.Instance.PlayLoop(GameSounds.Name.LightningThunder2, .5f);
-                    SoundPlayer.Instance.SetVolume(4, .5f);
+                    SoundPlayer.Instance.Play(GameSounds.Name.Bell, GameSounds.Volume.Bell3);
+                    SoundPlayer.Instance.SetVolume(GameSounds.Name.Waves, GameSounds.Volume.Waves6);
+                    SoundPlayer.Instance.PlayLoop(GameSounds.Name.LightningThunder2, GameSounds.Volume.LightningThunder2);
+                    SoundPlayer.Instance.SetVolume(GameSounds.Name.ThunderStorm, GameSounds.Volume.ThunderStorm2);
                     this.GameWeatherView.IncrementWeather();
                     this._waterView.WaterModel.SetWaveStrength(e.WeatherStage.WaveStrength, -e.WeatherStage.WaveStrength, e.WeatherStage.WaveStrength / 4);
                     break;
                 case 7:
-                    SoundPlayer.Instance.SetVolume(GameSounds.Name.Waves, .25f);
-                    SoundPlayer.Instance.SetVolume(5, .7f);
-                    SoundPlayer.Instance.SetVolume(4, .7f);
+                    SoundPlayer.Instance.SetVolume(GameSounds.Name.Waves, GameSounds.Volume.Waves7);
+                    SoundPlayer.Instance.SetVolume(GameSounds.Name.LightningThunder1, GameSounds.Volume.LightningThunder3);
+                    SoundPlayer.Instance.SetVolume(GameSounds.Name.ThunderStorm, GameSounds.Volume.ThunderStorm3);
                     this.GameWeatherView.IncrementWeather();
                     this._waterView.WaterModel.SetWaveStrength(e.WeatherStage.WaveStrength, -e.WeatherStage.WaveStrength, e.WeatherStage.WaveStrength / 4);
                     break;
                 case 8:
-                    SoundPlayer.Instance.SetVolume(GameSounds.Name.Waves, .275f);
-                    SoundPlayer.Instance.SetVolume(6, .9f);
-                    SoundPlayer.Instance.SetVolume(5, .9f);
-                    SoundPlayer.Instance.SetVolume(4, .9f);
-                    SoundPlayer.Instance.Play(8, .5f);
+                    SoundPlayer.Instance.SetVolume(GameSounds.Name.Waves, GameSounds.Volume.Waves8);
+                    SoundPlayer.Instance.SetVolume(GameSounds.Name.LightningThunder2, GameSounds.Volume.LightningThunder4);
+                    SoundPlayer.Instance.SetVolume(GameSounds.Name.LightningThunder1, GameSounds.Volume.LightningThunder4);
+                    SoundPlayer.Instance.SetVolume(GameSounds.Name.ThunderStorm, GameSounds.Volume.ThunderStorm4);
+                    SoundPlayer.Instance.Play(GameSounds.Name.Siren, GameSounds.Volume.Siren);
                     this.GameWeatherView.IncrementWeather();
                     this._waterView.WaterModel.SetWaveStrength(e.WeatherStage.WaveStrength, -e.WeatherStage.WaveStrength, e.WeatherStage.WaveStrength / 4);
                     break;
                 // At stage 10 only a sound plays and the wave strength is not changed. Stage 9 and
                 // any stage not listed fall through to default, which changes only the waves.
                 case 10:
-                    SoundPlayer.Instance.Play(8, .5f);
+                    SoundPlayer.Instance.Play(GameSounds.Name.Siren, GameSounds.Volume.Siren);
                     break;
                 default:
                     this._waterView.WaterModel.SetWaveStrength(e.WeatherStage.WaveStrength, -e.WeatherStage.WaveStrength, e.WeatherStage.WaveStrength / 4);

@@ -48,11 +48,10 @@ namespace DRAREBEX.RideWavesGame.Views
 
         public void Draw()
         {
-            Vector2 initialPositionInDisplayUnits = ConvertUnits.ToDisplayUnits(LogModel.Body.Position);
-            _sprite.Position = initialPositionInDisplayUnits;
+            _sprite.Position = ConvertUnits.ToDisplayUnits(LogModel.Body.Position);
             // 57.2957763671875 is 180/π as a float and turns the body's radians into degrees; for
             // example, 3.1416 rad gives about 180.
-            _sprite.Rotation = (double)(((Single)(57.2957763671875 * (LogModel.Body.Rotation))));
+            _sprite.Rotation = (float)(57.2957763671875 * LogModel.Body.Rotation);
 
         }
     }

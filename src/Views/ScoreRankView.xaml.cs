@@ -77,8 +77,7 @@ namespace DRAREBEX.RideWavesGame.Views
 			this.Score = (float)score.TotalMilliseconds;
 			this.SaveScore();
 			
-			string elapsedtimeInMs = TimeUtility.ToStopWatchString(score);
-			ScoreTextBlock.Text = elapsedtimeInMs;
+			ScoreTextBlock.Text = TimeUtility.ToStopWatchString(score);
 			BestScoreTextBlock.Text = _highScore;
 		}
 		
@@ -100,8 +99,7 @@ namespace DRAREBEX.RideWavesGame.Views
 		
 		    IsolatedStorageSettings.ApplicationSettings.Save();
 		
-		    TimeSpan scoreTs = new TimeSpan (0, 0, 0, 0, (int)highScore);
-		    _highScore = TimeUtility.ToStopWatchString(scoreTs);
+		    _highScore = TimeUtility.ToStopWatchString(new TimeSpan (0, 0, 0, 0, (int)highScore));
 		}
 		
 	}

@@ -44,11 +44,10 @@ namespace DRAREBEX.RideWavesGame.Views
         {
             // Physics runs in simulation units, so the body position is scaled to display units
             // before it moves the sprite.
-            Vector2 initialPositionInDisplayUnits = ConvertUnits.ToDisplayUnits(TireModel.Body.Position);
-            _sprite.Position = initialPositionInDisplayUnits;
+            _sprite.Position = ConvertUnits.ToDisplayUnits(TireModel.Body.Position);
             // 57.2957763671875 is 180/π as a float and turns the body's radians into degrees; for
             // example, 1.5708 rad gives about 90.
-            _sprite.Rotation = (double)(((Single)(57.2957763671875 * (TireModel.Body.Rotation)))); 
+            _sprite.Rotation = (float)(57.2957763671875 * TireModel.Body.Rotation); 
 
         }
     }

@@ -54,7 +54,7 @@ namespace DRAREBEX.RideWavesGame.Controllers
         {
             _splashScreenView = new SplashScreenView();
             _pageView.Navigate(_splashScreenView);
-            _splashScreenView.Complete += _splashView_Complete; 
+            _splashScreenView.Complete += _splashScreenView_Complete; 
         	_splashScreenView.Start();	
         }
 		
@@ -84,7 +84,7 @@ namespace DRAREBEX.RideWavesGame.Controllers
 
             _gameView.Initialize(_physicsSimulator);
 
-            IntitializeKeyInputHandler(_gameView);
+            InitializeKeyInputHandler(_gameView);
         	
             _gameView.LogView.ClickToStartButton.Click += ClickToStartButton_Click;
             _gameView.Density.Focus();
@@ -148,7 +148,7 @@ namespace DRAREBEX.RideWavesGame.Controllers
             _mousePicker = new MousePicker(_physicsSimulator, _gameView.LayoutRoot);
         }
         
-		private void IntitializeKeyInputHandler(FrameworkElement target)
+		private void InitializeKeyInputHandler(FrameworkElement target)
         {
             _keyInputHandler = new KeyInputHandler();
 			_keyInputHandler.Attach(target);
@@ -174,7 +174,7 @@ namespace DRAREBEX.RideWavesGame.Controllers
 
 		#region Event Handlers
 		
-        private void _splashView_Complete(object sender, EventArgs e)
+        private void _splashScreenView_Complete(object sender, EventArgs e)
         {
             ShowStartScreenView();
 

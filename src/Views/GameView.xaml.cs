@@ -42,7 +42,7 @@ namespace DRAREBEX.RideWavesGame.Views
 
             // The tire, log and water views read models from _gameModel, so they are built after
             // _gameModel.Initialize.
-            this.InitializeCircleView(physicsSimulator);
+            this.InitializeTireView(physicsSimulator);
             this.InitializeLogView(physicsSimulator);
             this.InitializeWaterView(physicsSimulator);
             this.InitializeWeatherView();
@@ -121,7 +121,7 @@ namespace DRAREBEX.RideWavesGame.Views
             this._waterView.WaterModel.TireFluidDragController.RotationalDragCoefficient = .1f;
         }
 
-        private void InitializeCircleView(PhysicsSimulator physicsSimulator)
+        private void InitializeTireView(PhysicsSimulator physicsSimulator)
         {
             this._tireView = new TireView(this._gameModel.TireModel);
             this._tireView.Initialize(physicsSimulator, this.LayoutRoot);

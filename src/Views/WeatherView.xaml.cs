@@ -18,7 +18,7 @@ namespace DRAREBEX.RideWavesGame.Views {
          // Each weather step lets the sky animation play for 2 seconds before the tick pauses it,
          // so the sky darkens in 2-second slices.
          _stormySkytimer.Interval = new TimeSpan(0, 0, 0, 2);
-         _stormySkytimer.Tick += new EventHandler(_timer_Tick);
+         _stormySkytimer.Tick += new EventHandler(_stormySkytimer_Tick);
 
          _lightningGenerator = new LightningGenerator();
          // The 8 passed here is handed to the generator as is; its meaning lies in
@@ -164,13 +164,13 @@ namespace DRAREBEX.RideWavesGame.Views {
       /// This runs once per IncrementWeather. Stopping the timer here keeps a later Start from
       /// firing an extra pause partway through the next step.
       /// </summary>
-      private void _timer_Tick(object sender, EventArgs e) {
+      private void _stormySkytimer_Tick(object sender, EventArgs e) {
          _stormySkytimer.Stop();
          ToStormySky.Pause();
       }
 
       Random _random = new Random();
-      DRAREBEX.DRAREBEXEngine.AnimationService.LightningGenerator _lightningGenerator = new DRAREBEX.DRAREBEXEngine.AnimationService.LightningGenerator();
+      LightningGenerator _lightningGenerator = new LightningGenerator();
       DispatcherTimer _stormySkytimer;
       int _stage;
       DispatcherTimer _lightningTimer;
